@@ -20,6 +20,8 @@ namespace BelnoVia
 
         private FontFamily ff2;
         private Font font2;
+        // ff2 belongs to this collection, which must live as long as its fonts are drawn.
+        private PrivateFontCollection pfc;
 
         private Label lbl1;
         private Label lblDeparture;
@@ -176,7 +178,7 @@ namespace BelnoVia
             Marshal.Copy(fontData, 0, data, fdLen);
             uint cFonts = 0;
             AddFontMemResourceEx(data, (uint)fontData.Length, IntPtr.Zero, ref cFonts);
-            PrivateFontCollection pfc = new PrivateFontCollection();
+            pfc = new PrivateFontCollection();
             pfc.AddMemoryFont(data, fdLen);
             Marshal.FreeCoTaskMem(data);
             ff2 = pfc.Families[0];
