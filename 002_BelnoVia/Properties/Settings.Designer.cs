@@ -24,5 +24,14 @@ namespace BelnoVia.Properties {
                 this["Airline"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://flight-tracking.example")]
+        public string FlightTrackingServer {
+            get {
+                return ((string)(this["FlightTrackingServer"]));
+            }
+        }
     }
 }

@@ -80,7 +80,7 @@ namespace BelnoVia
             try
             {
                 byte[] bytes = Encoding.UTF8.GetBytes(postAirports);
-                string baseUrl = "https://flight-tracking.example/fetchairportsvalidation.php";
+                string baseUrl = Properties.Settings.Default.FlightTrackingServer + "/fetchairportsvalidation.php";
 
                 HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(baseUrl);
                 httpRequest.Method = "POST";
