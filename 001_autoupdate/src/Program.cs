@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -14,7 +15,7 @@ namespace autoupdate
             try
             {
                 byte[] bytes = System.Text.Encoding.UTF8.GetBytes(postVID);
-                string target = "https://tracker-updates.example/versionchecker.php";
+                string target = ConfigurationManager.AppSettings["UpdateServer"] + "/versionchecker.php";
                 var webRequest = (HttpWebRequest)WebRequest.Create(target);
                 webRequest.Method = "POST";
                 webRequest.ContentType = "application/x-www-form-urlencoded";

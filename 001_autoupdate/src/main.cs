@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Net;
 using System.Diagnostics;
 using System.Threading;
@@ -35,7 +36,7 @@ namespace autoupdate
                 //DOWNLOAD
                 using (WebClient Client = new WebClient())
                 {
-                    Client.DownloadFile("https://tracker-updates.example/download/BelnoVia_LatestVersion.exe", @"BelnoVia.exe");
+                    Client.DownloadFile(ConfigurationManager.AppSettings["UpdateServer"] + "/download/BelnoVia_LatestVersion.exe", @"BelnoVia.exe");
                 }
 
                 Process.Start("BelnoVia.exe");

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Windows.Forms;
 
 namespace BelnoVia
@@ -10,6 +11,7 @@ namespace BelnoVia
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Process.Start("autoupdate.exe", Application.ProductVersion);
             Application.Run(new FormBelnoVia());
         }
     }
