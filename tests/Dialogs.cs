@@ -26,6 +26,9 @@ namespace tests
                     return;
                 }
                 timer.Stop();
+                // Finalizes what the open dialog no longer holds but still draws with.
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
                 try
                 {
                     act(dialog);
