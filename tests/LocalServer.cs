@@ -32,7 +32,10 @@ namespace tests
 
         public void Answer(string path, string body)
         {
-            Answers[path] = Encoding.UTF8.GetBytes(body);
+            lock (Answers)
+            {
+                Answers[path] = Encoding.UTF8.GetBytes(body);
+            }
         }
 
         private void Answer(IAsyncResult result)
