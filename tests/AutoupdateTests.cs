@@ -19,9 +19,10 @@ namespace tests
                     "<configuration><appSettings><add key=\"UpdateServer\" value=\"" + server.Url + "\" /></appSettings></configuration>");
                 server.Answer("/download/BelnoVia_LatestVersion.exe", "the latest build");
 
+                Run(exeFolder, workFolder, "1.0.0"); // the check fails: 404
                 server.Answer("/versionchecker.php", "1");
                 Run(exeFolder, workFolder, "1.0.1");
-                Assert.Equal(new[] { "POST /versionchecker.php VID=1.0.1" }, server.Requests);
+                Assert.Equal(new[] { "POST /versionchecker.php VID=1.0.0", "POST /versionchecker.php VID=1.0.1" }, server.Requests);
                 Assert.Empty(Directory.GetFileSystemEntries(workFolder));
 
                 server.Answer("/versionchecker.php", "0");

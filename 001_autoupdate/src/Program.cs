@@ -67,7 +67,7 @@ namespace autoupdate
             catch (Exception ex)
             {
             }
-            return "0";
+            return result;
         }
 
     }

@@ -13,7 +13,7 @@ namespace autoupdate
             string post = string.Format("VID={0}", vid);
             Program ch = new Program();
             string updateDetermine = ch.versionChecker(post);
-            if(updateDetermine == "1")
+            if(updateDetermine != "0")
             {
             }
             else

@@ -17,11 +17,16 @@ namespace BelnoVia
     {
         [DllImport("gdi32.dll", EntryPoint = "AddFontMemResourceEx")]
         private static extern IntPtr AddFontMemResourceEx(IntPtr pbfont, uint cbfont, IntPtr pvd, [In] ref uint pcFonts);
+        [DllImport("gdi32.dll", EntryPoint = "RemoveFontMemResourceEx")]
+        private static extern bool RemoveFontMemResourceEx(IntPtr fh);
 
         private FontFamily ff2;
         private Font font2;
         // ff2 belongs to this collection, which must live as long as its fonts are drawn.
         private PrivateFontCollection pfc;
+        // The font's memory, which pfc reads, and its GDI registration; Dispose releases both.
+        private IntPtr data;
+        private IntPtr fontHandle;
 
         private Label lbl1;
         private Label lblDeparture;
@@ -174,13 +179,12 @@ namespace BelnoVia
         {
             byte[] fontData = Properties.Resources.ARLRDBD;
             int fdLen = Properties.Resources.ARLRDBD.Length;
-            IntPtr data = Marshal.AllocCoTaskMem(fdLen);
+            data = Marshal.AllocCoTaskMem(fdLen);
             Marshal.Copy(fontData, 0, data, fdLen);
             uint cFonts = 0;
-            AddFontMemResourceEx(data, (uint)fontData.Length, IntPtr.Zero, ref cFonts);
+            fontHandle = AddFontMemResourceEx(data, (uint)fontData.Length, IntPtr.Zero, ref cFonts);
             pfc = new PrivateFontCollection();
             pfc.AddMemoryFont(data, fdLen);
-            Marshal.FreeCoTaskMem(data);
             ff2 = pfc.Families[0];
             font2 = new Font(ff2, 15, FontStyle.Bold);
         }
@@ -216,6 +220,12 @@ namespace BelnoVia
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing && (pfc != null))
+            {
+                RemoveFontMemResourceEx(fontHandle);
+                pfc.Dispose();
+                Marshal.FreeCoTaskMem(data);
+            }
         }
 
         private void InitializeComponent()

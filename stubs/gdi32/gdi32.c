@@ -1,8 +1,9 @@
 /*
  * Stand-in for Windows' gdi32.dll, for BelnoVia under Mono, where there is no GDI.
  * It holds only AddFontMemResourceEx, which both dialogs call on Load before they hand the
- * same font to a PrivateFontCollection. There is no GDI to register the font with, so it
- * reports one font and returns a non-null handle; libgdiplus draws from the collection.
+ * same font to a PrivateFontCollection, and RemoveFontMemResourceEx, which they call on Dispose.
+ * There is no GDI to register the font with, so the first reports one font and returns a
+ * non-null handle, and the second has nothing to remove; libgdiplus draws from the collection.
  * BelnoVia's build compiles it into libgdi32.so; BelnoVia's App.config maps gdi32.dll to it.
  *
  * With Pango 1.44 and later (Debian's), libgdiplus 6.1 finds no font that was added to a
@@ -42,4 +43,9 @@ void *AddFontMemResourceEx(void *pbFont, uint32_t cbFont, void *pdv, uint32_t *p
     }
     *pcFonts = 1;
     return pbFont;
+}
+
+int RemoveFontMemResourceEx(void *fh)
+{
+    return fh != NULL;
 }
