@@ -194,8 +194,7 @@ namespace BelnoVia
         /// </summary>
         private void AllocFont2(Font f, Control c, float size)
         {
-            FontStyle fStyle = FontStyle.Regular;
-            c.Font = new Font(ff2, size, fStyle);
+            c.Font = new Font(ff2, size, FontStyle.Regular);
         }
 
         /// <summary>
