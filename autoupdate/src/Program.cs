@@ -64,7 +64,7 @@ namespace autoupdate
 
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             return result;
